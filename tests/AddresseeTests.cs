@@ -36,9 +36,11 @@ namespace Selnotec.login.Rules.Tests
             Assert.Null(Addressee.Select(otherId, id));
             Assert.Equal(1, Addressee.Select_UserID(userId).Rows.Count);
 
+            int otherEntry = Addressee.Insert(new AddresseeRow { UserID = otherId, Address = "Road 9" });
             entry.Address = "Road 3";
             Addressee.Update(entry);
             Assert.Equal("Road 3", Addressee.Select(id).Address);
+            Assert.Equal("Road 9", Addressee.Select(otherEntry).Address);
 
             Addressee.Delete(otherId, id);
             Assert.NotNull(Addressee.Select(id));

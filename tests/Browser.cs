@@ -17,9 +17,11 @@ namespace Selnotec.login.Rules.Tests
         private readonly HttpCookieCollection jar = new HttpCookieCollection();
         private readonly HttpSessionStateContainer session = new HttpSessionStateContainer(Guid.NewGuid().ToString(), new SessionStateItemCollection(),
             new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
+        private HttpContext current;
 
         static Browser()
         {
+            // what Mono's host sets: without these HttpCookie throws, and web.config is not read from the app's folder
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
             AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
@@ -30,13 +32,13 @@ namespace Selnotec.login.Rules.Tests
             Next();
         }
 
-        public HttpContext Next()
+        public void Next()
         {
-            if (HttpContext.Current != null)
+            if (current != null)
             {
-                foreach (string name in HttpContext.Current.Response.Cookies.AllKeys)
+                foreach (string name in current.Response.Cookies.AllKeys)
                 {
-                    HttpCookie cookie = HttpContext.Current.Response.Cookies[name];
+                    HttpCookie cookie = current.Response.Cookies[name];
                     jar.Remove(name);
                     if (cookie.Expires == DateTime.MinValue || cookie.Expires > DateTime.Now)
                     {
@@ -44,14 +46,13 @@ namespace Selnotec.login.Rules.Tests
                     }
                 }
             }
-            HttpContext context = new HttpContext(new SimpleWorkerRequest("Default.aspx", "", new StringWriter()));
+            current = new HttpContext(new SimpleWorkerRequest("Default.aspx", "", new StringWriter()));
             foreach (string name in jar.AllKeys)
             {
-                context.Request.Cookies.Add(jar[name]);
+                current.Request.Cookies.Add(jar[name]);
             }
-            SessionStateUtility.AddHttpSessionStateToContext(context, session);
-            HttpContext.Current = context;
-            return context;
+            SessionStateUtility.AddHttpSessionStateToContext(current, session);
+            HttpContext.Current = current;
         }
 
         public static string NewName()
