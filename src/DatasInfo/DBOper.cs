@@ -14,8 +14,7 @@ namespace Selnotec.login.DatasInfo.DataLayer.DBOper
         {
             string sql = "insert into Users (UserName, UserPwd, NewUserName, UserType, LevelID, IsOld, LastIP, RegTime, LastLogin, Province, Area, City, Postalcode, Address, Phone, Mobile)"
                          + " values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15)";
-            return new SqlConn().sqlUpdate(sql, user.UserName, user.UserPwd, user.NewUserName, user.UserType, user.LevelID, user.IsOld, user.LastIP, user.RegTime, user.LastLogin,
-                                           user.Province, user.Area, user.City, user.Postalcode, user.Address, user.Phone, user.Mobile) == 1;
+            return new SqlConn().sqlUpdate(sql, Values(user)) == 1;
         }
 
         /// <summary>
@@ -33,8 +32,16 @@ namespace Selnotec.login.DatasInfo.DataLayer.DBOper
         {
             string sql = "update Users set UserName=@p0, UserPwd=@p1, NewUserName=@p2, UserType=@p3, LevelID=@p4, IsOld=@p5, LastIP=@p6, RegTime=@p7, LastLogin=@p8,"
                          + " Province=@p9, Area=@p10, City=@p11, Postalcode=@p12, Address=@p13, Phone=@p14, Mobile=@p15 where UserID=@p16";
-            return new SqlConn().sqlUpdate(sql, user.UserName, user.UserPwd, user.NewUserName, user.UserType, user.LevelID, user.IsOld, user.LastIP, user.RegTime, user.LastLogin,
-                                           user.Province, user.Area, user.City, user.Postalcode, user.Address, user.Phone, user.Mobile, user.UserID) == 1;
+            return new SqlConn().sqlUpdate(sql, Values(user)) == 1;
+        }
+
+        /// <summary>
+        /// the columns as @p0 to @p15, the key as @p16
+        /// </summary>
+        private static object[] Values(DataClasses.Users user)
+        {
+            return new object[] { user.UserName, user.UserPwd, user.NewUserName, user.UserType, user.LevelID, user.IsOld, user.LastIP, user.RegTime, user.LastLogin,
+                                  user.Province, user.Area, user.City, user.Postalcode, user.Address, user.Phone, user.Mobile, user.UserID };
         }
     }
 
@@ -53,13 +60,21 @@ namespace Selnotec.login.DatasInfo.DataLayer.DBOper
         public static bool Insert(DataClasses.Addressee entity)
         {
             string sql = "insert into Addressee (UserID, Province, Area, City, Postalcode, Address, Phone, MobilePhone) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)";
-            return new SqlConn().sqlUpdate(sql, entity.UserID, entity.Province, entity.Area, entity.City, entity.Postalcode, entity.Address, entity.Phone, entity.MobilePhone) == 1;
+            return new SqlConn().sqlUpdate(sql, Values(entity)) == 1;
         }
 
         public static bool Update(DataClasses.Addressee entity)
         {
             string sql = "update Addressee set UserID=@p0, Province=@p1, Area=@p2, City=@p3, Postalcode=@p4, Address=@p5, Phone=@p6, MobilePhone=@p7 where AddresseeID=@p8";
-            return new SqlConn().sqlUpdate(sql, entity.UserID, entity.Province, entity.Area, entity.City, entity.Postalcode, entity.Address, entity.Phone, entity.MobilePhone, entity.AddresseeID) == 1;
+            return new SqlConn().sqlUpdate(sql, Values(entity)) == 1;
+        }
+
+        /// <summary>
+        /// the columns as @p0 to @p7, the key as @p8
+        /// </summary>
+        private static object[] Values(DataClasses.Addressee entity)
+        {
+            return new object[] { entity.UserID, entity.Province, entity.Area, entity.City, entity.Postalcode, entity.Address, entity.Phone, entity.MobilePhone, entity.AddresseeID };
         }
 
         public static int Delete(string sqlWhere)
