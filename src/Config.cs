@@ -212,7 +212,7 @@ namespace Selnotec.login.Rules
         public static string IsNull(string Value)
         {
             string sReturn = "";
-            if (Value != "")
+            if (!string.IsNullOrEmpty(Value))
             {
                 sReturn = Value;
             }

@@ -70,6 +70,10 @@ namespace Selnotec.login.Rules.Tests
         {
             Assert.False(UserLogin.isLogin());
             Assert.Equal(0, UserLogin.GetCookies().UserID);
+            HttpCookie tampered = new HttpCookie("UserLogin");
+            tampered["UserID"] = "tampered";
+            HttpContext.Current.Request.Cookies.Add(tampered);
+            Assert.False(UserLogin.isLogin());
             try
             {
                 UserLogin.IsLoginUrl("/Login.aspx");
@@ -100,6 +104,9 @@ namespace Selnotec.login.Rules.Tests
         {
             Assert.True(Users.Users.Changes_UserPWD(name, "new secret"));
             Assert.True(UserLogin.UserLoginMethod(name, "new secret", "127.0.0.1"));
+            Assert.True(Users.Users.Changes_UserPWD(name, "it's"));
+            Assert.True(UserLogin.UserLoginMethod(name, "it's", "127.0.0.1"));
+            Assert.Equal(userId, UserLogin.GetUserId(name, "it's"));
             Assert.False(Users.Users.Changes_UserPWD(Browser.NewName(), "x"));
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Data;
+using System.Configuration;
 using System.Web;
 using exp = Selnotec.PMethod.SafeEncrypt.MD5;
 using Selnotec.login.Rules.Struct;
@@ -46,7 +47,7 @@ namespace Selnotec.login.Rules.Users
         {
             int userId = 0;
             string nWhere = "UserName='" + StringOper.SqlSafeString(userName, true) + "'";
-            nWhere = nWhere + " And UserPwd='" + Selnotec.login.Rules.Config.MD5StringEncrypt(StringOper.SqlSafeString(passWord, true)) + "'";
+            nWhere = nWhere + " And UserPwd='" + Selnotec.login.Rules.Config.MD5StringEncrypt(passWord) + "'";
             DataTable dt = Selnotec.login.DatasInfo.DataLayer.DBOper.Users.Select(nWhere);
             if (dt != null && dt.Rows.Count > 0)
             {
@@ -58,7 +59,7 @@ namespace Selnotec.login.Rules.Users
 
         public static bool UserLoginMethod(string userName, string passWord, string userIp)
         {
-            DataTable dt = Selnotec.login.DatasInfo.Proc.UserCenter.GetUserInfo(userName, Config.MD5StringEncrypt(StringOper.SqlSafeString(passWord, true)));
+            DataTable dt = Selnotec.login.DatasInfo.Proc.UserCenter.GetUserInfo(userName, Config.MD5StringEncrypt(passWord));
             if (dt != null && dt.Rows.Count > 0)
             {
                 Selnotec.login.DatasInfo.DataLayer.DataClasses.Users user = new Selnotec.login.DatasInfo.DataLayer.DataClasses.Users(dt.Rows[0]);
@@ -163,11 +164,12 @@ namespace Selnotec.login.Rules.Users
                 if (userCookie.Values.Count > 0)
                 {
                     info = new LoginInfo();
-                    info.UserID = userCookie["UserID"] != null ? int.Parse(DecryptCookies(userCookie["UserID"])) : 0;
+                    int value;
+                    info.UserID = userCookie["UserID"] != null && int.TryParse(DecryptCookies(userCookie["UserID"]), out value) ? value : 0;
                     info.UserName = userCookie["UserName"] != null ? DecryptCookies(userCookie["UserName"]) : "";
-                    info.IsOld = userCookie["IsOld"] != null ? int.Parse(DecryptCookies(userCookie["IsOld"])) : 0;
-                    info.LevelID = userCookie["LevelID"] != null ? int.Parse(DecryptCookies(userCookie["LevelID"])) : 0;
-                    info.UserType = userCookie["UserType"] != null ? int.Parse(DecryptCookies(userCookie["UserType"])) : 0;
+                    info.IsOld = userCookie["IsOld"] != null && int.TryParse(DecryptCookies(userCookie["IsOld"]), out value) ? value : 0;
+                    info.LevelID = userCookie["LevelID"] != null && int.TryParse(DecryptCookies(userCookie["LevelID"]), out value) ? value : 0;
+                    info.UserType = userCookie["UserType"] != null && int.TryParse(DecryptCookies(userCookie["UserType"]), out value) ? value : 0;
                     info.MyGuid = userCookie["myGuid"] != null ? DecryptCookies(userCookie["myGuid"]) : "";
                     info.NewUserName = userCookie["NewUserName"] != null ? DecryptCookies(userCookie["NewUserName"]) : "";
                 }
@@ -213,14 +215,14 @@ namespace Selnotec.login.Rules.Users
 
         public static string EncryptCookies(string inputText)
         {
-            return Encrypt(inputText, "CHANGEME");
+            return Encrypt(inputText, ConfigurationManager.AppSettings["CookieKey"]);
         }
 
         public static string DecryptCookies(string inputText)
         {
             if (string.IsNullOrEmpty(inputText))
                 return "";
-            return Decrypt(inputText, "CHANGEME");
+            return Decrypt(inputText, ConfigurationManager.AppSettings["CookieKey"]);
         }
 
         private static string Encrypt(string inputText, string strEncrKey)
@@ -273,9 +275,9 @@ namespace Selnotec.login.Rules.Users
 
                 return encoding.GetString(ms.ToArray());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                return ex.Message;
+                return "";
 
             }
         }
