@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Configuration;
 using System.Web;
-using exp = Selnotec.PMethod.SafeEncrypt.MD5;
 using Selnotec.login.Rules.Struct;
 using Selnotec.login.DatasInfo.DataLayer.DBOper;
 using Selnotec.login.DatasInfo.Proc;
@@ -17,7 +16,7 @@ namespace Selnotec.login.Rules.Users
 
         public static bool isLogin()
         {
-            bool reslut = false;
+            bool result = false;
             LoginInfo info = GetCookies();
             bool isonline = Selnotec.SessionState.HttpContext.IsSignUp(info.UserID);
             if (isonline)
@@ -25,10 +24,10 @@ namespace Selnotec.login.Rules.Users
                 bool flag = UserCenter.IsLogin(info.MyGuid, info.UserID);
                 if (flag)
                 {
-                    reslut = true;
+                    result = true;
                 }
             }
-            return reslut;
+            return result;
         }
 
         public static void IsLoginUrl(string clientUrl)
@@ -271,9 +270,7 @@ namespace Selnotec.login.Rules.Users
                 cs.Write(inputByteArray, 0, inputByteArray.Length);
                 cs.FlushFinalBlock();
 
-                System.Text.Encoding encoding = System.Text.Encoding.UTF8;
-
-                return encoding.GetString(ms.ToArray());
+                return System.Text.Encoding.UTF8.GetString(ms.ToArray());
             }
             catch (Exception)
             {
