@@ -312,7 +312,7 @@ namespace Selnotec.login.Rules
         public static string[] getProductPhotoFolders()
         {
             string[] tmp = new string[3];
-            tmp[0] = getProductPhotoFolder_Big(); ;
+            tmp[0] = getProductPhotoFolder_Big();
             tmp[1] = getProductPhotoFolder_Middle();
             tmp[2] = getProductPhotoFolder_Small();
             return tmp;
